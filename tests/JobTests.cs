@@ -160,7 +160,8 @@ public class JobTests
         Game();
         Play("Escape");
         Play("Resume");
-        Assert.False(Example.gameManager.pauseMenu.activeSelf);
+        Play("Escape");
+        Assert.DoesNotContain("pause", screen);
         Play("Space");
         Play("Escape");
         Assert.EndsWith("pause", screen);
