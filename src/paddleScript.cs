@@ -18,11 +18,15 @@ public class paddleScript : MonoBehaviour
     //Faire bouger le paddle vers le Haut ou Bas
     protected void GoDown()
     {
-        // Movement is blocked only once the paddle is past y = -4; the paddle is not clamped, and
-        // it keeps its previous velocity.
+        // Movement is blocked once the paddle is past y = -4; the paddle is not clamped, but it
+        // stops there.
         if (transform.position.y > -4) //Si on est pas en bas
         {
             body.velocity = new Vector3(0, -speed, 0);
+        }
+        else
+        {
+            body.velocity = Vector3.zero;
         }
     }
 
@@ -34,6 +38,10 @@ public class paddleScript : MonoBehaviour
         if (transform.position.y < 4) //Si on est pas en haut
         {
             body.velocity = new Vector3(0, speed, 0);
+        }
+        else
+        {
+            body.velocity = Vector3.zero;
         }
     }
 

@@ -87,9 +87,9 @@ public class JobTests
         Play("");
         Assert.Equal(0.6f, paddle.position.y, 3);
         Play("UpArrow", 100);
-        Assert.Equal(4.25f, paddle.position.y, 3);
+        Assert.Equal(4.08f, paddle.position.y, 3);
         Play("DownArrow", 100);
-        Assert.Equal(-4.25f, paddle.position.y, 3);
+        Assert.Equal(-4.08f, paddle.position.y, 3);
         paddle.position = new Vector3(-8, -4.1f, 0);
         Play("DownArrow", 5);
         Assert.Equal(-4.1f, paddle.position.y, 3);
